@@ -1,0 +1,14 @@
+using System.Windows.Controls.Primitives;
+
+namespace SSDFresh.View.Controls;
+
+public class ManualToggleButton : ToggleButton
+{
+    /// <summary>
+    /// Empty override stops a click from flipping IsChecked; the checked state changes only when
+    /// set from code or a binding.
+    /// </summary>
+    protected override void OnClick()
+    {
+    }
+}

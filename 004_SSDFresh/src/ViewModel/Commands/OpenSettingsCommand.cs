@@ -1,0 +1,30 @@
+using SSDFresh.ViewModel.ViewModels;
+using System;
+using System.Windows.Input;
+
+namespace SSDFresh.ViewModel.Commands
+{
+    /// <summary>
+    /// Opens the settings view through MainViewModel; it can always run.
+    /// </summary>
+    public class OpenSettingsCommand : ICommand
+    {
+        private MainViewModel MainViewModel { get; set; }
+
+        public OpenSettingsCommand(MainViewModel mainViewModel)
+        {
+            MainViewModel = mainViewModel;
+        }
+        /// <summary>
+        /// Never raised, because CanExecute is always true.
+        /// </summary>
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) { return true; }
+
+        public void Execute(object parameter)
+        {
+            MainViewModel.OpenSettings();
+        }
+    }
+}

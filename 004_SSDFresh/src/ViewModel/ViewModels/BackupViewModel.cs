@@ -1,0 +1,70 @@
+using AbCommons.Commands;
+using AbLog.Commons.Interfaces;
+using Easy.MessageHub;
+using SSDFresh.Model;
+using SSDFresh.Model.Messages;
+using SSDFresh.Model.Models;
+using SSDFresh.Service;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows.Data;
+using System.Windows.Input;
+
+namespace SSDFresh.ViewModel.ViewModels
+{
+    /// <summary>
+    /// Lists the backups taken from the control service, newest first.
+    /// </summary>
+    public class BackupViewModel : SSDFreshDriveItemBaseViewModel
+    {
+        private CollectionViewSource _sortedBackupItemViewModels;
+        private readonly ObservableCollection<BackupItemViewModel> _backupItemViewModels = new ObservableCollection<BackupItemViewModel>();
+
+        public ICommand CreateBackupItemCommand { get; }
+        public ICommand DeleteBackupItemCommand { get; }
+        public ICommand RestoreBackupItemCommand { get; }
+
+        /// <summary>
+        /// The view is sorted by a "Date" property, which BackupItemViewModel does not expose.
+        /// </summary>
+        public ICollectionView SortedAnalysisItemViewModels => _sortedBackupItemViewModels.View;
+
+        public BackupViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService,  AppSettings appSettings)
+            : base(log, messageHub, ssdControlService, appSettings)
+        {
+            CreateBackupItemCommand = new RelayCommand(CreateBackupItem);
+            DeleteBackupItemCommand = new RelayCommand(DeleteBackupItem);
+            RestoreBackupItemCommand = new RelayCommand(RestoreBackupItem);
+
+            // The backups are loaded once, when the view model is built.
+            LoadBackupItems();
+        }
+
+        private void LoadBackupItems()
+        {
+            foreach(var backupItem in _ssdControlService.GetBackupItems())
+            {
+                _backupItemViewModels.Add(new BackupItemViewModel(_log, backupItem));
+            }
+
+            // The CollectionViewSource is created only after the collection has been filled.
+            _sortedBackupItemViewModels = new CollectionViewSource { Source = _backupItemViewModels };
+            _sortedBackupItemViewModels.SortDescriptions.Add(new SortDescription("Date", ListSortDirection.Descending));
+        }
+
+        private void CreateBackupItem(object obj)
+        {
+
+        }
+
+        private void DeleteBackupItem(object obj)
+        {
+
+        }
+
+        private void RestoreBackupItem(object obj)
+        {
+
+        }
+    }
+}
