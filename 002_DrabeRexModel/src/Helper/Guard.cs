@@ -1,5 +1,5 @@
 using System;
-using AlbeLix.Models;
+using AbCommons.Models;
 
 namespace DrabeRex.Model.Helper
 {
