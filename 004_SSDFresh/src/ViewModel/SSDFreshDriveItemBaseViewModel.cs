@@ -6,7 +6,6 @@ using SSDFresh.Model;
 using SSDFresh.Model.Messages;
 using SSDFresh.Model.Models;
 using SSDFresh.Service;
-using SSDFresh.Translation;
 using SSDFresh.ViewModel.ViewModels;
 using System.Collections.ObjectModel;
 using System.Linq;

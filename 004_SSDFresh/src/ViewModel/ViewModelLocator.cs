@@ -1,4 +1,5 @@
 using Autofac;
+using IContainer = Autofac.IContainer;
 using SSDFresh.ViewModel.ViewModels;
 using SSDFresh.ViewModel.ViewModels.Dialogs;
 using System;

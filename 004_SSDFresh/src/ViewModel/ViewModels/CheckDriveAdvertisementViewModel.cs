@@ -1,7 +1,6 @@
 using AbCommons.Helper;
 using AbLog.Commons.Interfaces;
 using Easy.MessageHub;
-using SSDFresh.Translation;
 using System.Windows;
 using System.Windows.Input;
 using AbCommons.Commands;

@@ -3,7 +3,6 @@ using AbCommons.ViewModels;
 using AbLog.Commons.Interfaces;
 using Easy.MessageHub;
 using SSDFresh.Model.Messages;
-using SSDFresh.Translation;
 using SSDFresh.Messages;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
