@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using AbCommons.Helper;
 using AbCommons.Models;
-using AbLanguage.Helper;
+using AbLanguage.Helpers;
 using AbLanguage.Model;
 using System.Globalization;
 
@@ -236,6 +236,14 @@ namespace AbLanguage
             }
 
             return _assemblyLanguages[assemblyName].GetTranslation(key);
+        }
+
+        /// <summary>
+        /// Looks the key up among the texts of the program's own (entry) assembly.
+        /// </summary>
+        public string GetTranslation(string key)
+        {
+            return GetTranslation(Assembly.GetEntryAssembly().GetName().Name, key);
         }
 
         /// <summary>

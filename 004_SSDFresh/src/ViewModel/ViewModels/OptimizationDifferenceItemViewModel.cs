@@ -13,7 +13,7 @@ namespace SSDFresh.ViewModel.ViewModels
         private const string _settingTranslationPrefix = "SSDFresh.Setting.";
         private const string _nameTranslationPostfix = ".Name";
 
-        private readonly Language _language;
+        private readonly LanguageHelper _language;
         private readonly OptimizationDifferenceItem _optimizationDifferenceItem;
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace SSDFresh.ViewModel.ViewModels
         public string Name => AbDefault.AbstractApplication.Language.GetTranslation(_settingTranslationPrefix + _optimizationDifferenceItem.NameKey + _nameTranslationPostfix);
         public bool Value => _optimizationDifferenceItem.NewValue;
 
-        public OptimizationDifferenceItemViewModel(Language language, OptimizationDifferenceItem optimizationDifferenceItem)
+        public OptimizationDifferenceItemViewModel(LanguageHelper language, OptimizationDifferenceItem optimizationDifferenceItem)
         {
             _language = language;
             _optimizationDifferenceItem = optimizationDifferenceItem;

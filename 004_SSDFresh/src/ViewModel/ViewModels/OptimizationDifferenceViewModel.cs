@@ -11,7 +11,7 @@ namespace SSDFresh.ViewModel.ViewModels
     /// </summary>
     public class OptimizationDifferenceViewModel : BaseViewModel
     {
-        private readonly Language _language;
+        private readonly LanguageHelper _language;
         private readonly OptimizationDifference _optimizationDifference;
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace SSDFresh.ViewModel.ViewModels
 
         public ObservableCollection<OptimizationDifferenceItemViewModel> Items { get; internal set; }
 
-        public OptimizationDifferenceViewModel(Language language, OptimizationDifference optimizationDifference)
+        public OptimizationDifferenceViewModel(LanguageHelper language, OptimizationDifference optimizationDifference)
         {
             _language = language;
             _optimizationDifference = optimizationDifference;

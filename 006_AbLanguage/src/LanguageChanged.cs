@@ -1,0 +1,6 @@
+using AbLanguage.Model;
+
+namespace AbLanguage
+{
+    public delegate void LanguageChanged(LanguageMeta language);
+}
