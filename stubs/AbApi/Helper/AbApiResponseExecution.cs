@@ -1,0 +1,40 @@
+// Stand-in for AbApi.Helper.AbApiResponseExecution of the maker's shared library AbApi:
+// keeps one handler per API event and runs the one registered for an event.
+using System.Collections.Generic;
+using AbApi.Interfaces;
+using AbApi.Models;
+
+namespace AbApi.Helper
+{
+    public class AbApiResponseExecution
+    {
+        private readonly Dictionary<ApiEventHandler, IAbApiEventHandler> _handlers;
+
+        public AbApiResponseExecution(Dictionary<ApiEventHandler, IAbApiEventHandler> handlers)
+        {
+            _handlers = handlers;
+        }
+
+        /// <summary>
+        /// Registers the handler for the event, replacing one registered before.
+        /// </summary>
+        public void RegisterEventHandler(ApiEventHandler apiEvent, IAbApiEventHandler handler)
+        {
+            _handlers[apiEvent] = handler;
+        }
+
+        /// <summary>
+        /// Runs the handler registered for the event; returns false when there is none.
+        /// </summary>
+        public bool ExecuteEventHandler(ApiEventHandler apiEvent)
+        {
+            if (!_handlers.TryGetValue(apiEvent, out IAbApiEventHandler handler))
+            {
+                return false;
+            }
+
+            handler.Execute();
+            return true;
+        }
+    }
+}
