@@ -22,9 +22,17 @@ public class BaseNotification : UserControl, ICustomNotification
     public UserControl UserControl => this;
     
     /// <summary>
-    /// Declared for the notification host to subscribe to; nothing here raises it.
+    /// Declared for the notification host to subscribe to; raised by CloseButton_Click.
     /// </summary>
     public event EventHandler? Close;
+
+    /// <summary>
+    /// Click handler for a close button in a notice's markup: asks the host to close the notice.
+    /// </summary>
+    protected void CloseButton_Click(object sender, RoutedEventArgs e)
+    {
+        Close?.Invoke(this, EventArgs.Empty);
+    }
 
     public bool ShowConfigureButton
     {
