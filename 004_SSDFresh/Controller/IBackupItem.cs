@@ -1,0 +1,11 @@
+using System;
+
+namespace Controller.BackupItems
+{
+    public interface IBackupItem
+    {
+        string Name { get; }
+
+        DateTime Date { get; }
+    }
+}
