@@ -7,7 +7,7 @@ namespace SSDFresh.View.Controls
     public partial class MainNavigationTabControl : UserControl
     {
         /// <summary>
-        /// Only an empty grid as a host for navigation content.
+        /// Buttons that select the main views through the window's SelectViewCommand.
         /// </summary>
         public MainNavigationTabControl()
         {

@@ -1,3 +1,4 @@
+using System;
 using AbCommons.ViewModels;
 using AbLog.Commons.Interfaces;
 using Controller.BackupItems;
@@ -5,7 +6,7 @@ using Controller.BackupItems;
 namespace SSDFresh.ViewModel.ViewModels
 {
     /// <summary>
-    /// Wraps one backup item for display, exposing only its name.
+    /// Wraps one backup item for display.
     /// </summary>
     public class BackupItemViewModel : BaseViewModel
     {
@@ -13,6 +14,8 @@ namespace SSDFresh.ViewModel.ViewModels
         private readonly IBackupItem _backupItem;
 
         public string Name => _backupItem.Name;
+        public DateTime Date => _backupItem.Date;
+        internal IBackupItem BackupItem => _backupItem;
 
         public BackupItemViewModel(IAbLog log, IBackupItem backupItem)
         {

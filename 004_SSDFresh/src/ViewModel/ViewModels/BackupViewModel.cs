@@ -25,7 +25,7 @@ namespace SSDFresh.ViewModel.ViewModels
         public ICommand RestoreBackupItemCommand { get; }
 
         /// <summary>
-        /// The view is sorted by a "Date" property, which BackupItemViewModel does not expose.
+        /// The backups sorted by their Date, newest first.
         /// </summary>
         public ICollectionView SortedAnalysisItemViewModels => _sortedBackupItemViewModels.View;
 
@@ -54,17 +54,24 @@ namespace SSDFresh.ViewModel.ViewModels
 
         private void CreateBackupItem(object obj)
         {
-
+            _backupItemViewModels.Add(new BackupItemViewModel(_log, _ssdControlService.BackupStore.Create()));
         }
 
+        /// <summary>
+        /// The parameter is the BackupItemViewModel of the row.
+        /// </summary>
         private void DeleteBackupItem(object obj)
         {
-
+            var backupItemViewModel = (BackupItemViewModel)obj;
+            _ssdControlService.BackupStore.Delete(backupItemViewModel.BackupItem);
+            _backupItemViewModels.Remove(backupItemViewModel);
         }
 
         private void RestoreBackupItem(object obj)
         {
-
+            _ssdControlService.BackupStore.Restore(((BackupItemViewModel)obj).BackupItem);
+            // The optimisation view re-reads the settings the backup wrote back.
+            _messageHub.Publish(new SettingChanged());
         }
     }
 }

@@ -1,0 +1,94 @@
+using System.IO;
+using System.Windows;
+using System.Windows.Threading;
+using AbLanguage;
+using AbLog.Commons;
+using AbLog.Commons.Interfaces;
+using Autofac;
+using Autofac.Core;
+using Easy.MessageHub;
+using SSDFresh.Model;
+using SSDFresh.Service;
+using SSDFresh.View.Windows;
+using SSDFresh.ViewModel.ViewModels;
+using SSDFresh.ViewModel.ViewModels.Dialogs;
+
+namespace SSDFresh
+{
+    /// <summary>
+    /// The start: loads the settings, builds the container the ViewModelLocator resource in
+    /// App.xaml takes, starts the language service and the tray icon, and shows the main window.
+    /// </summary>
+    public partial class App : Application
+    {
+        public static AppSettings Settings { get; private set; }
+
+        public static IContainer Container { get; private set; }
+
+        private System.Windows.Forms.NotifyIcon _trayIcon;
+
+        public App()
+        {
+            Settings = AppSettings.Load(AppSettings.DefaultPath);
+
+            var builder = new ContainerBuilder();
+            builder.RegisterInstance(Settings);
+            builder.RegisterInstance(Dispatcher);
+            builder.RegisterType<MessageHub>().As<IMessageHub>().SingleInstance();
+            builder.RegisterInstance(new FileLog(Path.Combine(Path.GetDirectoryName(AppSettings.DefaultPath), "SSDFresh.log"))).As<IAbLog>();
+            builder.RegisterType<DriveItemViewModel>();
+            builder.RegisterType<SsdControlService>().SingleInstance();
+            builder.RegisterType<NotificationService>().SingleInstance().AutoActivate();
+            builder.RegisterType<DialogService>().SingleInstance().AutoActivate();
+            builder.RegisterType<IntroductionViewModel>().SingleInstance().AutoActivate();
+
+            // The view models link to each other through these properties, which may form cycles.
+            var crossLinks = new DelegatePropertySelector((property, _) =>
+                property.Name is "MainViewModel" or "OverviewViewModel" or "LiveAnalysisViewModel");
+            builder.RegisterTypes(typeof(MainWindowViewModel), typeof(TrayIconViewModel), typeof(LiveAnalysisViewModel),
+                    typeof(OptimizationViewModel), typeof(OverviewViewModel), typeof(SettingsViewModel),
+                    typeof(AHCIOptimizedDialogViewModel), typeof(CloseAppWhileWatcherActiveDialogViewModel),
+                    typeof(QualityInformationWidgetViewModel), typeof(SsdInformationWidgetViewModel),
+                    typeof(TemperatureWidgetViewModel), typeof(BackupViewModel), typeof(CheckDriveAdvertisementViewModel),
+                    typeof(SmartDataWidgetViewModel), typeof(UITestViewModel), typeof(WmiServiceNotRunningDialogViewModel))
+                .SingleInstance()
+                .PropertiesAutowired(crossLinks, true);
+            Container = builder.Build();
+        }
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            _ = LanguageHelper.Instance.Init((string)null);
+
+            var trayIconViewModel = Container.Resolve<TrayIconViewModel>();
+            _trayIcon = new System.Windows.Forms.NotifyIcon
+            {
+                Icon = System.Drawing.SystemIcons.Application,
+                Text = "SSDFresh",
+                Visible = true,
+                ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip()
+            };
+            _trayIcon.DoubleClick += (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null);
+            _trayIcon.ContextMenuStrip.Items.Add("Open", null, (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null));
+            _trayIcon.ContextMenuStrip.Items.Add("Exit", null, (sender, args) => trayIconViewModel.ExitCommand.Execute(null));
+
+            MainWindow = new MainWindow();
+            MainWindow.Show();
+            Container.Resolve<MainWindowViewModel>().CheckForSsdDrives();
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            _trayIcon.Dispose();
+            Settings.Save();
+            base.OnExit(e);
+        }
+
+        public void ShowInternalTipScreen()
+        {
+            new TipDialog { DataContext = new TipViewModel() }.ShowDialog();
+        }
+    }
+}

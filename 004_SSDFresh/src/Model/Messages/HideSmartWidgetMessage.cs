@@ -1,0 +1,6 @@
+namespace SSDFresh.Model.Messages
+{
+    public class HideSmartWidgetMessage
+    {
+    }
+}

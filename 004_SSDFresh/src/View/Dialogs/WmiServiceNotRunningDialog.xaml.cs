@@ -1,0 +1,10 @@
+namespace SSDFresh.View.Dialogs
+{
+    public partial class WmiServiceNotRunningDialog
+    {
+        public WmiServiceNotRunningDialog()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using AbLog.Commons.Interfaces;
+using Easy.MessageHub;
+using SSDFresh.Model;
+using SSDFresh.Service;
+
+namespace SSDFresh.ViewModel.ViewModels
+{
+    public class TemperatureWidgetViewModel : SSDFreshDriveItemBaseViewModel
+    {
+        public TemperatureWidgetViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, AppSettings appSettings)
+            : base(log, messageHub, ssdControlService, appSettings)
+        {
+        }
+    }
+}
