@@ -52,11 +52,11 @@ namespace SSDFresh.ViewModel
             }
         }
 
-        public LiveAnalysisWidgetViewModel LiveAnalysisWidgetViewModel
+        public LiveAnalysisViewModel LiveAnalysisWidgetViewModel
         {
             get
             {
-                return GetCorrectViewModel<LiveAnalysisWidgetViewModel, LiveAnalysisWidgetViewModel>();
+                return GetCorrectViewModel<LiveAnalysisViewModel, LiveAnalysisViewModel>();
             }
         }
 

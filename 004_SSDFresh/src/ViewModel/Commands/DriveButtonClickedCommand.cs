@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace SSDFresh.ViewModel.Commands
 {
     /// <summary>
-    /// Marks one drive from OverviewViewModel.DrivesList as selected and clears the flag on every
+    /// Marks one drive from OverviewViewModel.DrivesItemViewModels as selected and clears the flag on every
     /// other drive.
     /// </summary>
     public class DriveButtonClickedCommand : ICommand
@@ -25,17 +25,17 @@ namespace SSDFresh.ViewModel.Commands
 
         public void Execute(object parameter)
         {
-            // The parameter must be a DriveItemModel; anything else throws InvalidCastException,
+            // The parameter must be a DriveItemViewModel; anything else throws InvalidCastException,
             // and null matches no list item.
-            DriveItemModel drive = (DriveItemModel)parameter;
-            foreach (DriveItemModel item in overviewViewModel.DrivesList)
+            DriveItemViewModel drive = (DriveItemViewModel)parameter;
+            foreach (DriveItemViewModel item in overviewViewModel.DrivesItemViewModels)
             {
                 // Reference comparison, so a drive is selected only when the parameter is the same
-                // instance held in DrivesList.
+                // instance held in DrivesItemViewModels.
                 if ((object)item == (object)drive)
                 {
                     drive.IsSelected = true;
-                    overviewViewModel.ActualDriveItem = drive;
+                    overviewViewModel.SelectedDriveItemViewModel = drive;
                 }
                 else
                 {

@@ -9,9 +9,9 @@ namespace SSDFresh.ViewModel.Commands
     /// </summary>
     public class OpenSettingsCommand : ICommand
     {
-        private MainViewModel MainViewModel { get; set; }
+        private MainWindowViewModel MainViewModel { get; set; }
 
-        public OpenSettingsCommand(MainViewModel mainViewModel)
+        public OpenSettingsCommand(MainWindowViewModel mainViewModel)
         {
             MainViewModel = mainViewModel;
         }

@@ -183,6 +183,13 @@ namespace SSDFresh.ViewModel.ViewModels
             set { SetProperty(ref _driveLetters, value); }
         }
 
+        private bool _isSelected;
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set { SetProperty(ref _isSelected, value); }
+        }
+
         private bool _isSSD = true;
         public bool IsSsd
         {

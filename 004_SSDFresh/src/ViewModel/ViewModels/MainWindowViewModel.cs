@@ -25,6 +25,8 @@ namespace SSDFresh.ViewModel.ViewModels
         private bool _dialogVisible;
         private Effect _panelEffect;
         private DialogType? _dialogType;
+        private bool _isMainWindowOpacityShadowed;
+        private bool _manualOptimizationPerformed;
 
         public bool DialogVisible
         {
@@ -52,9 +54,40 @@ namespace SSDFresh.ViewModel.ViewModels
 
         public bool IsDebug => false;
 
+        /// <summary>
+        /// Shades the main window with the same blur as an open dialog.
+        /// </summary>
+        public bool IsMainWindowOpacityShadowed
+        {
+            get { return _isMainWindowOpacityShadowed; }
+            set
+            {
+                SetProperty(ref _isMainWindowOpacityShadowed, value);
+                SetBlurEffect();
+            }
+        }
+
+        /// <summary>
+        /// Set once the user switched an optimisation item by hand.
+        /// </summary>
+        public bool ManualOptimizationPerformed
+        {
+            get { return _manualOptimizationPerformed; }
+            set { SetProperty(ref _manualOptimizationPerformed, value); }
+        }
+
+        public OverviewViewModel OverviewViewModel { get; set; }
+
+        public LiveAnalysisViewModel LiveAnalysisViewModel { get; set; }
+
+        public SsdControlService SsdControl => _ssdControlService;
+
         public System.Windows.Input.ICommand CloseCommand { get; }
         public System.Windows.Input.ICommand MinimizeCommand { get; }
         public System.Windows.Input.ICommand SelectViewCommand { get; }
+        public System.Windows.Input.ICommand OpenSettingsCommand { get; }
+        public System.Windows.Input.ICommand MinimizeApplicationCommand { get; }
+        public System.Windows.Input.ICommand ToggleApplicationSizeCommand { get; }
 
         public MainWindowViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, AppSettings settings, SettingsViewModel settingsViewModel, System.Windows.Threading.Dispatcher dispatcher) : base(log, messageHub, ssdControlService, settings)
         {
@@ -63,6 +96,9 @@ namespace SSDFresh.ViewModel.ViewModels
             CloseCommand = new RelayCommand(Close);
             MinimizeCommand = new RelayCommand(Minimize);
             SelectViewCommand = new RelayCommand(SelectView, CanSelectView);
+            OpenSettingsCommand = new Commands.OpenSettingsCommand(this);
+            MinimizeApplicationCommand = new Commands.MinimizeApplicationCommand();
+            ToggleApplicationSizeCommand = new Commands.ToggleApplicationSizeCommand();
 
             // First start opens the introduction instead of the default overview.
             if (settings.IsFirstStart)
@@ -135,12 +171,12 @@ namespace SSDFresh.ViewModel.ViewModels
         }
 
         /// <summary>
-        /// The panel is blurred exactly while a dialog is visible; callers must update
-        /// DialogVisible first.
+        /// The panel is blurred exactly while a dialog is visible or the window is shadowed; callers
+        /// must update DialogVisible first.
         /// </summary>
         private void SetBlurEffect()
         {
-            PanelEffect = DialogVisible ? new BlurEffect
+            PanelEffect = DialogVisible || IsMainWindowOpacityShadowed ? new BlurEffect
             {
                 KernelType = KernelType.Box
             } : null;
@@ -334,6 +370,38 @@ namespace SSDFresh.ViewModel.ViewModels
             }
         }
         
+        public void OpenSettings()
+        {
+            SelectView("SettingsView");
+        }
+
+        public void OpenOptimizationView()
+        {
+            SelectView("OptimizationView");
+        }
+
+        /// <summary>
+        /// Backs the settings up, enables every optimisation and quicksaves the result, so the
+        /// automatic check takes it as the program's own state; SettingChanged refreshes the
+        /// optimisation items and the overview's count.
+        /// </summary>
+        public void OptimizeAutomatically()
+        {
+            _log?.Info("[CMD] Optimizing all settings...");
+            SsdControl.BackupStore.Create();
+            SsdControl.OptimizationSettings.EnableAll();
+            SsdControl.OptimizationSettings.Quicksave();
+            _messageHub.Publish(new SettingChanged());
+        }
+
+        /// <summary>
+        /// The overview's one-click optimisation: the same work as from the optimisation view.
+        /// </summary>
+        public void OptimizeFullyAutomatically()
+        {
+            OptimizeAutomatically();
+        }
+
         private void SelectView(object obj)
         {
             // A null parameter leaves the view unchanged; any other value must be a string, or the
