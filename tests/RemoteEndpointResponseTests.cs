@@ -10,7 +10,7 @@ using Xunit;
 public class RemoteEndpointResponseTests
 {
     [Fact]
-    public void IsBuiltFromARealRestSharpResponse()
+    public async Task IsBuiltFromARealRestSharpResponse()
     {
         var portFinder = new TcpListener(IPAddress.Loopback, 0);
         portFinder.Start();
@@ -31,7 +31,7 @@ public class RemoteEndpointResponseTests
         });
 
         IRestResponse restResponse = new RestClient($"http://127.0.0.1:{port}").Execute(new RestRequest("telemetry"));
-        serve.Wait();
+        await serve;
         var meta = (string)restResponse.Headers.First(h => h.Name == "X-Meta").Value;
 
         var response = new RemoteEndpointResponse((int)restResponse.StatusCode, meta, restResponse.Content, restResponse.Headers);

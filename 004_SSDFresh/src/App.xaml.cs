@@ -77,6 +77,8 @@ namespace SSDFresh
             MainWindow = new MainWindow();
             MainWindow.Show();
             Container.Resolve<MainWindowViewModel>().CheckForSsdDrives();
+            // Runs the automatic settings check, which the optimisation view model owns.
+            Container.Resolve<OptimizationViewModel>();
         }
 
         protected override void OnExit(ExitEventArgs e)

@@ -198,9 +198,8 @@ namespace SSDFresh.ViewModel.ViewModels
             {
                 if (SetProperty(ref _isSSD, value))
                 {
-                    // The stored SerialNumber is PnpDeviceId, while the constructor and
-                    // UpdateDriveItemViewModels match ignored entries against SerialNumber.
-                    var deviceItem = new IgnoredDevice { ProductName = ProductName, SerialNumber = PnpDeviceId };
+                    // Ignored entries are matched against SerialNumber everywhere.
+                    var deviceItem = new IgnoredDevice { ProductName = ProductName, SerialNumber = SerialNumber };
                     // The second argument is true when the drive is being marked as ignored, that
                     // is when IsSsd turns false.
                     _messageHub.Publish(new IgnoreDrive(deviceItem, !value));

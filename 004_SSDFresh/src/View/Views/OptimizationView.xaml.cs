@@ -1,0 +1,10 @@
+namespace SSDFresh.View.Views
+{
+    public partial class OptimizationView
+    {
+        public OptimizationView()
+        {
+            InitializeComponent();
+        }
+    }
+}

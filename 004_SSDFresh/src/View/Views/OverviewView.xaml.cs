@@ -1,0 +1,10 @@
+namespace SSDFresh.View.Views
+{
+    public partial class OverviewView
+    {
+        public OverviewView()
+        {
+            InitializeComponent();
+        }
+    }
+}
