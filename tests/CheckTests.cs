@@ -8,6 +8,9 @@ using Host = WindowsHost::StandIn.WindowsHost;
 using WindowsHost::System.ServiceProcess;
 using Xunit;
 
+// EffectiveUser drops the rights of the whole process, so no other test may run meanwhile.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 [Collection("WindowsHost")]
 public class CheckTests
 {
