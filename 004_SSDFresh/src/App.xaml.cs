@@ -35,7 +35,9 @@ namespace SSDFresh
             builder.RegisterInstance(Settings);
             builder.RegisterInstance(Dispatcher);
             builder.RegisterType<MessageHub>().As<IMessageHub>().SingleInstance();
-            builder.RegisterInstance(new FileLog(Path.Combine(Path.GetDirectoryName(AppSettings.DefaultPath), "SSDFresh.log"))).As<IAbLog>();
+            // The log lives beside the settings, in a folder that exists only once they were saved.
+            var dataDirectory = Directory.CreateDirectory(Path.GetDirectoryName(AppSettings.DefaultPath)).FullName;
+            builder.RegisterInstance(new FileLog(Path.Combine(dataDirectory, "SSDFresh.log"))).As<IAbLog>();
             builder.RegisterType<DriveItemViewModel>();
             builder.RegisterType<SsdControlService>().SingleInstance();
             builder.RegisterType<NotificationService>().SingleInstance().AutoActivate();

@@ -27,7 +27,7 @@ namespace SSDFresh.View.Windows
         {
             // Opens the URL stored under this application resource key with the shell's default
             // handler.
-            Process.Start((string) Application.Current.TryFindResource("SSDFresh.Advertisement.Url"));
+            AbCommons.Helper.InternetHelper.OpenUrl((string) Application.Current.TryFindResource("SSDFresh.Advertisement.Url"));
         }
 
         /// <summary>
