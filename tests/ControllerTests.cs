@@ -70,13 +70,16 @@ public class ControllerTests
     }
 
     [Fact]
-    public void HealthTemperatureAndOptimizationStateRules()
+    public void DataSizeHealthTemperatureAndOptimizationStateRules()
     {
         Assert.Equal(HealthState.Good, HealthStateHelper.GetState(70));
         Assert.Equal(HealthState.Warning, HealthStateHelper.GetState(69));
         Assert.Equal(HealthState.Warning, HealthStateHelper.GetState(30));
         Assert.Equal(HealthState.Bad, HealthStateHelper.GetState(29));
         Assert.True(HealthStateHelper.GetState(69) < HealthStateHelper.GetState(70));
+
+        Assert.Equal(465.8.ToString("0.#") + " GB", DataSizeStringHelper.GetStringForDataSize(465.76, DataSize.GByte));
+        Assert.Equal(1.8.ToString("0.#") + " TB", DataSizeStringHelper.GetStringForDataSize(1863, DataSize.GByte));
 
         Assert.Equal(113, TemperatureHelper.CelsiusOrFahrenheit(true, 45));
         Assert.Equal(45, TemperatureHelper.CelsiusOrFahrenheit(false, 45));
