@@ -30,8 +30,9 @@ namespace SSDFresh.Service
             _messageHub.Subscribe<ShowHealthStatusNotification>(msg => ShowWarning("Health", msg.Drive.ProductName, msg.Drive.Life));
             _messageHub.Subscribe<ShowTemperatureNotification>(msg =>
             {
-                var temperature = msg.IsFahrenheit || !_appSettings.ShowFahrenheit ? msg.Temperature : TemperatureHelper.CelsiusOrFahrenheit(true, msg.Temperature);
-                ShowWarning("Temperature", temperature, msg.IsFahrenheit || _appSettings.ShowFahrenheit ? "°F" : "°C");
+                // A Celsius reading is shown in the unit the user chose.
+                var convert = !msg.IsFahrenheit && _appSettings.ShowFahrenheit;
+                ShowWarning("Temperature", TemperatureHelper.CelsiusOrFahrenheit(convert, msg.Temperature), msg.IsFahrenheit || convert ? "°F" : "°C");
             });
         }
 
