@@ -12,7 +12,6 @@ namespace Microsoft.Win32
 
     public enum RegistryValueKind
     {
-        String = 1,
         DWord = 4
     }
 
@@ -79,7 +78,7 @@ namespace Microsoft.Win32
         public void SetValue(string name, object value, RegistryValueKind valueKind)
         {
             EnsureWritable();
-            _node.Values[name ?? ""] = valueKind == RegistryValueKind.DWord ? Convert.ToInt32(value) : (object)value.ToString();
+            _node.Values[name ?? ""] = Convert.ToInt32(value);
         }
 
         // An in-memory key holds no handle, so there is nothing to release.

@@ -53,7 +53,7 @@ namespace SSDFresh.Service
                 var description = AbstractApplication.Language.GetTranslation(msg.DescriptionKey);
                 var viewModel = new NotificationViewModel(AbstractApplication.Language.GetTranslation(msg.TitleKey),
                     msg.DescriptionArguments == null ? description : string.Format(description, msg.DescriptionArguments),
-                    msg.CheckBoxVisibility, msg.NotificationCheckBoxToggleAction);
+                    msg.NotificationCheckBoxToggleAction);
 
                 NotificationHost.Show(new CustomNotificationControl { DataContext = viewModel, Title = viewModel.Title }, msg.HideAfterMs);
             });

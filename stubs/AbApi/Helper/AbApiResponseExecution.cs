@@ -1,5 +1,5 @@
 // Stand-in for AbApi.Helper.AbApiResponseExecution of the maker's shared library AbApi:
-// keeps one handler per API event and runs the one registered for an event.
+// keeps one handler per API event.
 using System.Collections.Generic;
 using AbApi.Interfaces;
 using AbApi.Models;
@@ -21,20 +21,6 @@ namespace AbApi.Helper
         public void RegisterEventHandler(ApiEventHandler apiEvent, IAbApiEventHandler handler)
         {
             _handlers[apiEvent] = handler;
-        }
-
-        /// <summary>
-        /// Runs the handler registered for the event; returns false when there is none.
-        /// </summary>
-        public bool ExecuteEventHandler(ApiEventHandler apiEvent)
-        {
-            if (!_handlers.TryGetValue(apiEvent, out IAbApiEventHandler handler))
-            {
-                return false;
-            }
-
-            handler.Execute();
-            return true;
         }
     }
 }

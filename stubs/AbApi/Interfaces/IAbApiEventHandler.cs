@@ -3,6 +3,5 @@ namespace AbApi.Interfaces
 {
     public interface IAbApiEventHandler
     {
-        void Execute();
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for AbApi.Models.AbApiEventHandler of the maker's shared library AbApi:
-// the base of a handler for one API event; Execute runs Validate, then Prepare and ExecuteInternal.
+// the base of a handler for one API event.
 using AbApi.Interfaces;
 using AbLog.Commons.Interfaces;
 
@@ -13,20 +13,6 @@ namespace AbApi.Models
         public string EventDataName { get; set; }
 
         public IAbLog Logger { get; set; }
-
-        /// <summary>
-        /// Does nothing when Validate returns false.
-        /// </summary>
-        public void Execute()
-        {
-            if (!Validate())
-            {
-                return;
-            }
-
-            Prepare();
-            ExecuteInternal();
-        }
 
         public abstract void ExecuteInternal();
 

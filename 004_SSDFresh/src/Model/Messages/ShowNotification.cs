@@ -12,23 +12,19 @@ namespace SSDFresh.Model.Messages
         public string TitleKey { get; }
         public string DescriptionKey { get; }
         public object[] DescriptionArguments { get; set; }
-        public NotificationViewModel.NotificationType Type { get; }
-        public NotificationViewModel.NotificationIconType IconType { get; }
-        public NotificationViewModel.NotificationDescriptionTextSize DescriptionTextSize { get; }
-        public Visibility CheckBoxVisibility { get; }
         public Action<bool> NotificationCheckBoxToggleAction { get; }
         public int HideAfterMs { get; }
 
+        /// <summary>
+        /// The popup has one look, so type, icon, text size and visibility are not kept; its check
+        /// box shows when there is a check box action.
+        /// </summary>
         public ShowNotification(string titleKey, string descriptionKey, NotificationViewModel.NotificationType type,
             NotificationViewModel.NotificationIconType iconType, NotificationViewModel.NotificationDescriptionTextSize descriptionTextSize,
-            Visibility checkBoxVisibility, Action<bool> notificationCheckBoxToggleAction = null, int hideAfterMs = 0)
+            Visibility visibility, Action<bool> notificationCheckBoxToggleAction = null, int hideAfterMs = 0)
         {
             TitleKey = titleKey;
             DescriptionKey = descriptionKey;
-            Type = type;
-            IconType = iconType;
-            DescriptionTextSize = descriptionTextSize;
-            CheckBoxVisibility = checkBoxVisibility;
             NotificationCheckBoxToggleAction = notificationCheckBoxToggleAction;
             HideAfterMs = hideAfterMs;
         }

@@ -43,11 +43,11 @@ namespace SSDFresh.ViewModel.ViewModels
             }
         }
 
-        public NotificationViewModel(string title, string description, Visibility checkBoxVisibility, Action<bool> checkBoxToggleAction)
+        public NotificationViewModel(string title, string description, Action<bool> checkBoxToggleAction)
         {
             Title = title;
             Description = description;
-            CheckBoxVisibility = checkBoxVisibility;
+            CheckBoxVisibility = checkBoxToggleAction != null ? Visibility.Visible : Visibility.Collapsed;
             _checkBoxToggleAction = checkBoxToggleAction;
         }
     }

@@ -16,7 +16,6 @@ namespace SSDFresh.ViewModel.ViewModels
     {
         private bool _isSmartViewVisible;
         private int _numberOfOptimizedItems;
-        private State _optimizationState;
 
         public MainWindowViewModel MainViewModel { get; set; }
 
@@ -33,12 +32,6 @@ namespace SSDFresh.ViewModel.ViewModels
         {
             get { return _numberOfOptimizedItems; }
             set { SetProperty(ref _numberOfOptimizedItems, value); }
-        }
-
-        public State OptimizationState
-        {
-            get { return _optimizationState; }
-            private set { SetProperty(ref _optimizationState, value); }
         }
 
         public ICommand OpenSmartViewCommand { get; }
@@ -85,15 +78,16 @@ namespace SSDFresh.ViewModel.ViewModels
             _messageHub.Publish(new SelectView("OptimizationView"));
         }
 
+        /// <summary>
+        /// IntToColorConverter derives the state from NumberOfOptimizedItems, so nothing is kept here.
+        /// </summary>
         public void CalculateOptimizationState()
         {
-            OptimizationState = Helper.OptimizationState.GetState(NumberOfOptimizedItems);
         }
 
         private void ReadNumberOfOptimizedItems()
         {
             NumberOfOptimizedItems = _ssdControlService.NumOptimized;
-            CalculateOptimizationState();
         }
     }
 }
