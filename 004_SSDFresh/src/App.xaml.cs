@@ -58,11 +58,12 @@ namespace SSDFresh
             Container = builder.Build();
         }
 
-        protected override void OnStartup(StartupEventArgs e)
+        protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
 
-            _ = LanguageHelper.Instance.Init((string)null);
+            // The language is loaded before any window or view model asks for its texts.
+            await LanguageHelper.Instance.Init((string)null);
 
             var trayIconViewModel = Container.Resolve<TrayIconViewModel>();
             _trayIcon = new System.Windows.Forms.NotifyIcon
@@ -73,8 +74,13 @@ namespace SSDFresh
                 ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip()
             };
             _trayIcon.DoubleClick += (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null);
-            _trayIcon.ContextMenuStrip.Items.Add("Open", null, (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null));
-            _trayIcon.ContextMenuStrip.Items.Add("Exit", null, (sender, args) => trayIconViewModel.ExitCommand.Execute(null));
+            var openItem = _trayIcon.ContextMenuStrip.Items.Add(LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Open"), null, (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null));
+            var exitItem = _trayIcon.ContextMenuStrip.Items.Add(LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Exit"), null, (sender, args) => trayIconViewModel.ExitCommand.Execute(null));
+            LanguageHelper.Instance.LanguageChanged += language =>
+            {
+                openItem.Text = LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Open");
+                exitItem.Text = LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Exit");
+            };
 
             MainWindow = new MainWindow();
             MainWindow.Show();

@@ -70,7 +70,9 @@ namespace SSDFresh.Service
             _smartDataTimer = new DispatcherTimer { Interval = TimeSpan.FromMinutes(1) };
             _smartDataTimer.Tick += (sender, e) =>
             {
-                foreach (var driveItemViewModel in _driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>())
+                // Only the drives the program shows: an ignored drive raises no notification.
+                foreach (var driveItemViewModel in (_driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>())
+                             .Where(d => !_appSettings.IgnoredDevices.Any(x => x.SerialNumber == d.SerialNumber)))
                 {
                     ReadSmartData(driveItemViewModel);
                 }
@@ -159,7 +161,19 @@ namespace SSDFresh.Service
         /// </summary>
         private void ReadSmartData(DriveItemViewModel driveItemViewModel)
         {
-            var failurePredictData = Query(@"root\WMI", "SELECT * FROM MSStorageDriver_FailurePredictData")
+            List<ManagementObject> failurePredictTable;
+            try
+            {
+                failurePredictTable = Query(@"root\WMI", "SELECT * FROM MSStorageDriver_FailurePredictData");
+            }
+            catch (ManagementException e)
+            {
+                // Windows keeps no such table on a machine with NVMe drives only ("Not supported").
+                _log?.Warn($"No S.M.A.R.T. data for '{driveItemViewModel.ProductName}': {e.Message}");
+                return;
+            }
+
+            var failurePredictData = failurePredictTable
                 .FirstOrDefault(x => ((string)x["InstanceName"]).StartsWith(driveItemViewModel.PnpDeviceId, StringComparison.OrdinalIgnoreCase));
             if (failurePredictData == null)
             {

@@ -70,6 +70,8 @@ namespace SSDFresh.ViewModel.ViewModels
         private void RestoreBackupItem(object obj)
         {
             _ssdControlService.BackupStore.Restore(((BackupItemViewModel)obj).BackupItem);
+            // The restore is the program's own change, so the automatic check takes it as known.
+            _ssdControlService.OptimizationSettings.Quicksave();
             // The optimisation view re-reads the settings the backup wrote back.
             _messageHub.Publish(new SettingChanged());
         }

@@ -245,6 +245,8 @@ namespace SSDFresh.ViewModel.ViewModels
                 // Raised on a language change so bindings re-read Life, presumably for text that a
                 // converter localises.
                 InvokePropertyChanged(nameof(Life));
+                // The S.M.A.R.T. rows are converted again, in the new language.
+                SmartAttributeViewSource?.View?.Refresh();
             };
         }
         

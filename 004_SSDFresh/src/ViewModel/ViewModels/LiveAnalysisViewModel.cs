@@ -56,15 +56,11 @@ namespace SSDFresh.ViewModel.ViewModels
 
         public ICommand ToggleStartStopCommand { get; }
         public ICommand AnalysisItemClickedCommand { get; }
-        public ICommand BuyCheckDriveCommand { get; }
-        public ICommand ShowAdvertisementCommand { get; }
 
         public LiveAnalysisViewModel(IAbLog log, IMessageHub messageHub) : base(log, messageHub)
         {
             ToggleStartStopCommand = new ToggleStartStopCommand(this);
             AnalysisItemClickedCommand = new AnalysisItemClickedCommand(this);
-            BuyCheckDriveCommand = new BuyCheckDriveCommand(this);
-            ShowAdvertisementCommand = new ShowAdvertisementCommand(this);
         }
 
         public async void StartMeasurement()
@@ -153,12 +149,13 @@ namespace SSDFresh.ViewModel.ViewModels
         }
 
         /// <summary>
-        /// Shades the main window and shows the advertisement; its close command lifts the shading.
+        /// Shades the main window while the advertisement shows, however it is closed.
         /// </summary>
         public void ShowAdvertisementWindow()
         {
             MainViewModel.IsMainWindowOpacityShadowed = true;
             new AdvertisementWindow { DataContext = this, Owner = Application.Current.MainWindow }.ShowDialog();
+            MainViewModel.IsMainWindowOpacityShadowed = false;
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace SSDFresh.ViewModel.ViewModels
     public class MainWindowViewModel : SSDFreshDriveItemBaseViewModel
     {
         private readonly SettingsViewModel _settingsViewModel;
+        private readonly BackupViewModel _backupViewModel;
         private readonly System.Windows.Threading.Dispatcher _dispatcher;
 
         private string _selectedView = "OverviewView";
@@ -86,18 +87,17 @@ namespace SSDFresh.ViewModel.ViewModels
         public System.Windows.Input.ICommand MinimizeCommand { get; }
         public System.Windows.Input.ICommand SelectViewCommand { get; }
         public System.Windows.Input.ICommand OpenSettingsCommand { get; }
-        public System.Windows.Input.ICommand MinimizeApplicationCommand { get; }
         public System.Windows.Input.ICommand ToggleApplicationSizeCommand { get; }
 
-        public MainWindowViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, AppSettings settings, SettingsViewModel settingsViewModel, System.Windows.Threading.Dispatcher dispatcher) : base(log, messageHub, ssdControlService, settings)
+        public MainWindowViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, AppSettings settings, SettingsViewModel settingsViewModel, BackupViewModel backupViewModel, System.Windows.Threading.Dispatcher dispatcher) : base(log, messageHub, ssdControlService, settings)
         {
             _settingsViewModel = settingsViewModel;
+            _backupViewModel = backupViewModel;
             _dispatcher = dispatcher;
             CloseCommand = new RelayCommand(Close);
             MinimizeCommand = new RelayCommand(Minimize);
             SelectViewCommand = new RelayCommand(SelectView, CanSelectView);
             OpenSettingsCommand = new Commands.OpenSettingsCommand(this);
-            MinimizeApplicationCommand = new Commands.MinimizeApplicationCommand();
             ToggleApplicationSizeCommand = new Commands.ToggleApplicationSizeCommand();
 
             // First start opens the introduction instead of the default overview.
@@ -134,6 +134,16 @@ namespace SSDFresh.ViewModel.ViewModels
             {
                 _messageHub.Publish(new SelectIntroductionView("NoSsdFoundIntroductionControl"));
                 _messageHub.Publish(new Model.Messages.SelectView("IntroductionView"));
+            }
+            // Drives read again (e.g. once WMI was started) leave the "no SSD found" panel; the
+            // first start's introduction stays until it is finished.
+            else if (DrivesItemViewModels.Count > 0 && SelectedView == "IntroductionView")
+            {
+                _messageHub.Publish(new SelectIntroductionView(null));
+                if (!_appSettings.IsFirstStart)
+                {
+                    _messageHub.Publish(new Model.Messages.SelectView("OverviewView"));
+                }
             }
 
             // Drive count and current view feed CanSelectView, so WPF is asked to re-evaluate
@@ -388,7 +398,8 @@ namespace SSDFresh.ViewModel.ViewModels
         public void OptimizeAutomatically()
         {
             _log?.Info("[CMD] Optimizing all settings...");
-            SsdControl.BackupStore.Create();
+            // Through the backup list's own command, so the new backup shows there at once.
+            _backupViewModel.CreateBackupItemCommand.Execute(null);
             SsdControl.OptimizationSettings.EnableAll();
             SsdControl.OptimizationSettings.Quicksave();
             _messageHub.Publish(new SettingChanged());

@@ -24,6 +24,7 @@ namespace SSDFresh.ViewModel.ViewModels
     {
         private readonly SsdControlService _ssdControlService;
         private readonly SettingsViewModel _settingsViewModel;
+        private readonly BackupViewModel _backupViewModel;
         private readonly DispatcherTimer _settingsCheckTimer;
 
         private bool _isTutorialViewVisible;
@@ -75,11 +76,12 @@ namespace SSDFresh.ViewModel.ViewModels
         public ICommand RestoreAllSettingsCommand { get; }
         public ICommand SaveAllSettingsCommand { get; }
 
-        public OptimizationViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, SettingsViewModel settingsViewModel)
+        public OptimizationViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService, SettingsViewModel settingsViewModel, BackupViewModel backupViewModel)
             : base(log, messageHub)
         {
             _ssdControlService = ssdControlService;
             _settingsViewModel = settingsViewModel;
+            _backupViewModel = backupViewModel;
 
             // Until the tutorial has been shown once, a click on an item opens it.
             Items = new ObservableCollection<OptimizationItemViewModel>(
@@ -150,8 +152,9 @@ namespace SSDFresh.ViewModel.ViewModels
 
         public void SaveAllSettings()
         {
-            var backupItem = _ssdControlService.BackupStore.Create();
-            _log?.Info($"[CMD] Created backup '{backupItem.Name}'.");
+            _log?.Info("[CMD] Saving the settings as a backup.");
+            // Through the backup list's own command, so the new backup shows there at once.
+            _backupViewModel.CreateBackupItemCommand.Execute(null);
         }
 
         private void ReadItems()
