@@ -74,13 +74,15 @@ namespace SSDFresh
                 ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip()
             };
             _trayIcon.DoubleClick += (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null);
-            var openItem = _trayIcon.ContextMenuStrip.Items.Add(LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Open"), null, (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null));
-            var exitItem = _trayIcon.ContextMenuStrip.Items.Add(LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Exit"), null, (sender, args) => trayIconViewModel.ExitCommand.Execute(null));
-            LanguageHelper.Instance.LanguageChanged += language =>
+            var openItem = _trayIcon.ContextMenuStrip.Items.Add(string.Empty, null, (sender, args) => trayIconViewModel.ShowApplicationCommand.Execute(null));
+            var exitItem = _trayIcon.ContextMenuStrip.Items.Add(string.Empty, null, (sender, args) => trayIconViewModel.ExitCommand.Execute(null));
+            void SetTrayTexts()
             {
                 openItem.Text = LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Open");
                 exitItem.Text = LanguageHelper.Instance.GetTranslation("SSDFresh.Tray.Exit");
-            };
+            }
+            SetTrayTexts();
+            LanguageHelper.Instance.LanguageChanged += _ => SetTrayTexts();
 
             MainWindow = new MainWindow();
             MainWindow.Show();

@@ -70,9 +70,9 @@ namespace SSDFresh.Service
             _smartDataTimer = new DispatcherTimer { Interval = TimeSpan.FromMinutes(1) };
             _smartDataTimer.Tick += (sender, e) =>
             {
-                // Only the drives the program shows: an ignored drive raises no notification.
-                foreach (var driveItemViewModel in (_driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>())
-                             .Where(d => !_appSettings.IgnoredDevices.Any(x => x.SerialNumber == d.SerialNumber)))
+                // Only the drives the program shows (IsSsd: not ignored), so an ignored drive raises
+                // no notification.
+                foreach (var driveItemViewModel in (_driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>()).Where(d => d.IsSsd))
                 {
                     ReadSmartData(driveItemViewModel);
                 }

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using AbLog.Commons.Interfaces;
 using Easy.MessageHub;
-using SSDFresh.Helper;
 using SSDFresh.Model;
 using SSDFresh.Model.Messages;
 using SSDFresh.Service;
@@ -51,14 +50,14 @@ namespace SSDFresh.ViewModel.ViewModels
             OptimizeManuallyCommand = new OptimizeManuallyCommand(this);
             ShowAdvertisementCommand = new ShowAdvertisementCommand(this);
 
-            ReadNumberOfOptimizedItems();
+            CalculateOptimizationState();
         }
 
         protected override void SubscribeToMessages()
         {
             _messageHub.Subscribe<HideSmartWidgetMessage>(_ => CloseSmartView());
             // Every change of the optimisation settings the program makes is announced with it.
-            _messageHub.Subscribe<SettingChanged>(_ => ReadNumberOfOptimizedItems());
+            _messageHub.Subscribe<SettingChanged>(_ => CalculateOptimizationState());
 
             base.SubscribeToMessages();
         }
@@ -79,13 +78,9 @@ namespace SSDFresh.ViewModel.ViewModels
         }
 
         /// <summary>
-        /// IntToColorConverter derives the state from NumberOfOptimizedItems, so nothing is kept here.
+        /// Reads how many items are optimised; IntToColorConverter derives the state from that count.
         /// </summary>
         public void CalculateOptimizationState()
-        {
-        }
-
-        private void ReadNumberOfOptimizedItems()
         {
             NumberOfOptimizedItems = _ssdControlService.NumOptimized;
         }
