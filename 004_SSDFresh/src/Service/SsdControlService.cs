@@ -71,10 +71,12 @@ namespace SSDFresh.Service
             _smartDataTimer.Tick += (sender, e) =>
             {
                 // Only the drives the program shows (IsSsd: not ignored), so an ignored drive raises
-                // no notification.
-                foreach (var driveItemViewModel in (_driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>()).Where(d => d.IsSsd))
+                // no notification; without one, WMI is not asked.
+                var shownDrives = (_driveItemViewModels ?? Enumerable.Empty<DriveItemViewModel>()).Where(d => d.IsSsd).ToList();
+                var failurePredictTable = shownDrives.Count > 0 ? ReadFailurePredictTable() : null;
+                foreach (var driveItemViewModel in shownDrives)
                 {
-                    ReadSmartData(driveItemViewModel);
+                    ReadSmartData(driveItemViewModel, failurePredictTable);
                 }
             };
             _smartDataTimer.Start();
@@ -97,6 +99,7 @@ namespace SSDFresh.Service
         private List<DriveItemViewModel> ReadDrives()
         {
             var driveItemViewModels = new List<DriveItemViewModel>();
+            var failurePredictTable = ReadFailurePredictTable();
 
             // MediaType 4 marks a solid state drive; DeviceId is the disk's index.
             var ssdIndexes = Query(@"root\Microsoft\Windows\Storage", "SELECT DeviceId FROM MSFT_PhysicalDisk WHERE MediaType = 4")
@@ -115,7 +118,7 @@ namespace SSDFresh.Service
                 driveItemViewModel.Interface = (string)disk["InterfaceType"];
                 driveItemViewModel.DriveCapacity = Convert.ToDecimal(disk["Size"]) / _bytesPerGByte;
                 ReadPartitions(driveItemViewModel, (string)disk["DeviceID"]);
-                ReadSmartData(driveItemViewModel);
+                ReadSmartData(driveItemViewModel, failurePredictTable);
                 driveItemViewModel.UpdateSmartAttributeViewSource();
 
                 _log?.Info($"Found SSD '{driveItemViewModel.ProductName}' ({driveItemViewModel.DriveLetters})");
@@ -159,20 +162,8 @@ namespace SSDFresh.Service
         /// temperature (attribute 194, lowest raw byte) and life (the normalised value of the first
         /// wear attribute it has: 231 life left, 233 media wearout, 202 percentage used).
         /// </summary>
-        private void ReadSmartData(DriveItemViewModel driveItemViewModel)
+        private void ReadSmartData(DriveItemViewModel driveItemViewModel, List<ManagementObject> failurePredictTable)
         {
-            List<ManagementObject> failurePredictTable;
-            try
-            {
-                failurePredictTable = Query(@"root\WMI", "SELECT * FROM MSStorageDriver_FailurePredictData");
-            }
-            catch (ManagementException e)
-            {
-                // Windows keeps no such table on a machine with NVMe drives only ("Not supported").
-                _log?.Warn($"No S.M.A.R.T. data for '{driveItemViewModel.ProductName}': {e.Message}");
-                return;
-            }
-
             var failurePredictData = failurePredictTable
                 .FirstOrDefault(x => ((string)x["InstanceName"]).StartsWith(driveItemViewModel.PnpDeviceId, StringComparison.OrdinalIgnoreCase));
             if (failurePredictData == null)
@@ -198,6 +189,23 @@ namespace SSDFresh.Service
             if (life != null)
             {
                 driveItemViewModel.Life = int.Parse(life.Value);
+            }
+        }
+
+        /// <summary>
+        /// The S.M.A.R.T. tables Windows keeps for the drives, one row a drive; read once for all drives.
+        /// </summary>
+        private List<ManagementObject> ReadFailurePredictTable()
+        {
+            try
+            {
+                return Query(@"root\WMI", "SELECT * FROM MSStorageDriver_FailurePredictData");
+            }
+            catch (ManagementException e)
+            {
+                // Windows keeps no such table on a machine with NVMe drives only ("Not supported").
+                _log?.Warn($"No S.M.A.R.T. data: {e.Message}");
+                return new List<ManagementObject>();
             }
         }
 
