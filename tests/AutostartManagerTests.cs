@@ -24,7 +24,7 @@ public class AutostartManagerTests
     }
 
     [Fact]
-    public void StartTaskSchedulerServiceNeedsAdminRightsAndSetsTheStartValueOnce()
+    public void StartTaskSchedulerServiceNeedsAdminRightsSetsTheStartValueAndStartsTheService()
     {
         Host.Reset();
         Host.AddService("Schedule", ServiceControllerStatus.Stopped, 4);
@@ -34,8 +34,11 @@ public class AutostartManagerTests
 
         TaskSchedulerServiceHelper.StartTaskSchedulerService();
         Assert.Equal(2, CheckTests.StartOf("Schedule"));
-        Assert.False(TaskSchedulerServiceHelper.IsServiceRunning());
+        Assert.True(TaskSchedulerServiceHelper.IsServiceRunning());
 
+        // Already automatic yet stopped: another cause, which rewriting the start value would not mend.
+        Host.AddService("Schedule", ServiceControllerStatus.Stopped, 2);
         Assert.Throws<ApplicationException>(() => TaskSchedulerServiceHelper.StartTaskSchedulerService());
+        Assert.False(TaskSchedulerServiceHelper.IsServiceRunning());
     }
 }

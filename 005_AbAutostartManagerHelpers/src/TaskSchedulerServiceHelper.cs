@@ -37,19 +37,23 @@ namespace AbAutostartManager.Helpers {
         }
 
         if (value == null || (int)value != 2) {
-          // This only changes the start mode; the service is not started here and begins only when
-          // the service control manager next starts services.
+          // The start mode is made automatic first, since a disabled service cannot be started.
           localMachine.SetValue("Start", 2, RegistryValueKind.DWord);
         }
       } finally {
         localMachine.Close();
       }
+
+      using (var sc = new ServiceController(_taskSchedulerServiceName)) {
+        sc.Start();
+      }
     }
 
     public static bool IsServiceRunning() {
-      var sc = new ServiceController(_taskSchedulerServiceName);
-      sc.Refresh();
-      return sc.Status == ServiceControllerStatus.Running;
+      using (var sc = new ServiceController(_taskSchedulerServiceName)) {
+        sc.Refresh();
+        return sc.Status == ServiceControllerStatus.Running;
+      }
     }
   }
 }

@@ -19,7 +19,7 @@ namespace System.ServiceProcess
         Disabled = 4
     }
 
-    public class ServiceController
+    public class ServiceController : IDisposable
     {
         private ServiceControllerStatus? _status;
 
@@ -61,6 +61,11 @@ namespace System.ServiceProcess
         public void Start()
         {
             WindowsHost.StartService(ServiceName);
+        }
+
+        // An in-memory controller holds no service handle, so there is nothing to release.
+        public void Dispose()
+        {
         }
     }
 }
