@@ -30,6 +30,9 @@ namespace Check {
         [DllImport("advapi32.dll", EntryPoint = "OpenSCManagerW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr OpenSCManager(string machineName, string databaseName, uint dwAccess);
 
+        [DllImport("advapi32.dll", EntryPoint = "CloseServiceHandle", SetLastError = true)]
+        static extern bool CloseServiceHandle(IntPtr hSCObject);
+
         /// <summary>
         /// Tells ChangeServiceConfig to keep the existing service type and error control.
         /// </summary>
@@ -52,6 +55,7 @@ namespace Check {
                 svc.ServiceName,
                 SERVICE_QUERY_CONFIG | SERVICE_CHANGE_CONFIG );
             if (serviceHandle == IntPtr.Zero) {
+                CloseServiceHandle(scManagerHandle);
                 throw new ExternalException("Open Service Error");
             }
 
@@ -70,8 +74,12 @@ namespace Check {
                 // GetLastWin32Error is read straight after the call so the error code from
                 // ChangeServiceConfig is not overwritten.
                 Win32Exception exc = new Win32Exception(Marshal.GetLastWin32Error());
+                CloseServiceHandle(serviceHandle);
+                CloseServiceHandle(scManagerHandle);
                 throw new ExternalException("Could not change service start type: " + exc.Message);
             }
+            CloseServiceHandle(serviceHandle);
+            CloseServiceHandle(scManagerHandle);
         }
 
         /// <summary>
@@ -88,6 +96,7 @@ namespace Check {
                 RegistryKey serviceKey = registry.OpenSubKey(key, false);
                 if (serviceKey != null) {
                     object val = serviceKey.GetValue("Start");
+                    serviceKey.Close();
                     // A Start value of 4 is the disabled start type; any other value, or no value
                     // at all, counts as not disabled.
                     if (val != null && val.ToString() == "4") {

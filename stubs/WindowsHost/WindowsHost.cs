@@ -16,10 +16,10 @@ namespace StandIn
         private static readonly Dictionary<string, ServiceControllerStatus> _services = new Dictionary<string, ServiceControllerStatus>(StringComparer.OrdinalIgnoreCase);
 
         private delegate int Callback(IntPtr handle, IntPtr name, uint value, out IntPtr result);
-        private static readonly Callback _openManager = OpenManager, _openService = OpenService, _changeConfig = ChangeConfig;
+        private static readonly Callback _openManager = OpenManager, _openService = OpenService, _changeConfig = ChangeConfig, _closeHandle = CloseHandle;
 
         [DllImport("advapi32.dll", EntryPoint = "register_callbacks")]
-        private static extern void RegisterCallbacks(Callback openManager, Callback openService, Callback changeConfig);
+        private static extern void RegisterCallbacks(Callback openManager, Callback openService, Callback changeConfig, Callback closeHandle);
 
         [DllImport("libc")]
         private static extern uint geteuid();
@@ -72,7 +72,7 @@ namespace StandIn
 
         internal static void RegisterServiceManager()
         {
-            RegisterCallbacks(_openManager, _openService, _changeConfig);
+            RegisterCallbacks(_openManager, _openService, _changeConfig, _closeHandle);
         }
 
         // OpenSCManagerW with all access: refused, as on Windows, to a process without administrator
@@ -97,6 +97,17 @@ namespace StandIn
             if (startType != 0xffffffff)
             {
                 SetStart((string)GCHandle.FromIntPtr(service).Target, (int)startType);
+            }
+            result = IntPtr.Zero;
+            return 0;
+        }
+
+        // CloseServiceHandle: a service handle holds its name, which is released; the manager's is 1.
+        private static int CloseHandle(IntPtr handle, IntPtr unused, uint unused2, out IntPtr result)
+        {
+            if (handle != (IntPtr)1)
+            {
+                GCHandle.FromIntPtr(handle).Free();
             }
             result = IntPtr.Zero;
             return 0;
