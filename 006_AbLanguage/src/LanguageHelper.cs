@@ -177,7 +177,11 @@ namespace AbLanguage
                                             assemblyLanguage.Name, assemblyLanguage
                                         }
                                     });
-            _assemblyLanguages.Add(assemblyLanguage.Name, assemblyLanguage);
+            // A language change on a worker task may be reading the dictionary meanwhile.
+            lock (_assemblyLanguages)
+            {
+                _assemblyLanguages.Add(assemblyLanguage.Name, assemblyLanguage);
+            }
 
             // This lock is shared with other code that changes the application's merged
             // dictionaries, so those changes do not run at the same time.
@@ -387,7 +391,14 @@ namespace AbLanguage
         private LanguageMeta SetLanguageInternal(string lang, bool invokeLanguageChangedEvent = true)
         {
             _localizedAppInformationHelper?.SetLocalizedInformationLanguage(lang);
-            foreach (var assemblyLanguage in _assemblyLanguages.Values)
+            // A copy is walked, since AddDynamicAssembly may add to the dictionary on the GUI thread
+            // while SetLanguage waits for that thread.
+            List<AssemblyLanguage> assemblyLanguages;
+            lock (_assemblyLanguages)
+            {
+                assemblyLanguages = _assemblyLanguages.Values.ToList();
+            }
+            foreach (var assemblyLanguage in assemblyLanguages)
             {
                 assemblyLanguage.SetLanguage(lang);
             }
