@@ -50,6 +50,9 @@ namespace SSDFresh.Model
                 // Percent is a double, so the division keeps fractions: 25 gives 90 degrees, 33
                 // gives 118.8.
                 Angle = (Percent * 360) / (100);
+                // The shape keeps its geometry until it is measured and rendered again.
+                InvalidateMeasure();
+                InvalidateVisual();
             }
         }
 

@@ -70,7 +70,7 @@ namespace SSDFresh.View.Controls
         #region Stroke Thickness
         public static readonly DependencyProperty StrokeThicknessProperty =
                     DependencyProperty.Register("StrokeThickness", typeof(int), typeof(CircularProgressBar),
-                        new PropertyMetadata(defaultValue: 5));
+                        new PropertyMetadata(defaultValue: 5, new PropertyChangedCallback(OnRadiusChanged)));
 
         public int StrokeThickness
         {
@@ -92,7 +92,8 @@ namespace SSDFresh.View.Controls
 
         #region Radius
         /// <summary>
-        /// Changing Radius recomputes RadiusWithBorder, and that change triggers the redraw.
+        /// Changing Radius or StrokeThickness recomputes RadiusWithBorder and redraws, also when the
+        /// sum stays the same.
         /// </summary>
         public static readonly DependencyProperty RadiusProperty =
                     DependencyProperty.Register("Radius", typeof(int), typeof(CircularProgressBar),
@@ -107,9 +108,9 @@ namespace SSDFresh.View.Controls
         private static void OnRadiusChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var circularProgressBar = d as CircularProgressBar;
-            // Uses the StrokeThickness in effect now; changing StrokeThickness later does not
-            // update this sum.
             circularProgressBar.RadiusWithBorder = circularProgressBar.Radius + circularProgressBar.StrokeThickness;
+            // An unchanged sum raises no change of RadiusWithBorder, so the arcs are redrawn here.
+            OnPropertyChanged(d, e);
         }
         #endregion
 
@@ -203,8 +204,8 @@ namespace SSDFresh.View.Controls
         }
 
         /// <summary>
-        /// Draws the value arc clockwise from 12 o'clock to Angle; redrawn whenever Angle or
-        /// RadiusWithBorder changes.
+        /// Draws the value arc clockwise from 12 o'clock to Angle; redrawn whenever Angle, Radius,
+        /// StrokeThickness or RadiusWithBorder changes.
         /// </summary>
         public void RenderArc()
         {

@@ -5,10 +5,10 @@ namespace SSDFresh.View.Controls;
 public class ManualToggleButton : ToggleButton
 {
     /// <summary>
-    /// Empty override stops a click from flipping IsChecked; the checked state changes only when
-    /// set from code or a binding.
+    /// Empty override stops a click from flipping IsChecked, while Click and Command still fire;
+    /// the checked state changes only when set from code or a binding.
     /// </summary>
-    protected override void OnClick()
+    protected override void OnToggle()
     {
     }
 }

@@ -333,6 +333,8 @@ namespace SSDFresh.View.Controls
         {
             var gauge = (ProgressGauge)d;
             gauge.OnPropertyChanged("Label");
+            // ShowFullCircle reads Active as well.
+            gauge.OnPropertyChanged("ShowFullCircle");
         }
 
         /// <summary>

@@ -123,7 +123,11 @@ public partial class TemperatureChartControl : INotifyPropertyChanged
     public static readonly DependencyProperty PositionProperty
         = DependencyProperty.Register(
             "Position", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)50, FrameworkPropertyMetadataOptions.AffectsRender));
+            new FrameworkPropertyMetadata((int)50, FrameworkPropertyMetadataOptions.AffectsRender, null,
+                // A binding bypasses the setter, so its range check is repeated here: an
+                // out-of-range value keeps the last valid position.
+                (d, value) => (int)value < ((TemperatureChartControl)d).Minimum || (int)value > ((TemperatureChartControl)d).Maximum
+                    ? d.GetValue(PositionProperty) : value));
 
     public static readonly DependencyProperty AxisStepsProperty
         = DependencyProperty.Register(

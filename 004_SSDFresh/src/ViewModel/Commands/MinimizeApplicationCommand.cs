@@ -14,12 +14,9 @@ namespace SSDFresh.ViewModel.Commands
             Application.Current.MainWindow.WindowState = WindowState.Minimized;
 
 
-            // Raised by hand after the state change so bound controls re-query CanExecute and
-            // disable themselves.
-            if (CanExecuteChanged != null)
-            {
-                CanExecuteChanged(this, EventArgs.Empty);
-            }
+            // Bound controls re-query CanExecute now and disable themselves; WPF asks again on later
+            // input, such as restoring the window from the taskbar.
+            CommandManager.InvalidateRequerySuggested();
         }
 
         public bool CanExecute(object parameter)
@@ -28,6 +25,10 @@ namespace SSDFresh.ViewModel.Commands
             return !(Application.Current.MainWindow.WindowState == WindowState.Minimized);
         }
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged
+        {
+            add => CommandManager.RequerySuggested += value;
+            remove => CommandManager.RequerySuggested -= value;
+        }
     }
 }
