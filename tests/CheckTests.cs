@@ -1,6 +1,8 @@
 extern alias WindowsHost;
 
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Check;
 using WindowsHost::Microsoft.Win32;
@@ -82,8 +84,12 @@ internal static class EffectiveUser
     [DllImport("libc", SetLastError = true)]
     private static extern int seteuid(uint euid);
 
+    private static readonly HashSet<string> Loaded = new HashSet<string>();
+
     public static void AsNobody(Action action)
     {
+        // Nobody may not read a build folder that only root can enter, so the assemblies are loaded first.
+        LoadWithReferences(action.Method.Module.Assembly);
         Assert.Equal(0, seteuid(65534));
         try
         {
@@ -92,6 +98,17 @@ internal static class EffectiveUser
         finally
         {
             seteuid(0);
+        }
+    }
+
+    private static void LoadWithReferences(Assembly assembly)
+    {
+        foreach (var reference in assembly.GetReferencedAssemblies())
+        {
+            if (Loaded.Add(reference.FullName))
+            {
+                LoadWithReferences(Assembly.Load(reference));
+            }
         }
     }
 }
