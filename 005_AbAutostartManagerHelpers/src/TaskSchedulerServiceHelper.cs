@@ -20,15 +20,15 @@ namespace AbAutostartManager.Helpers {
       }
 
       // Opened writable, so this fails without admin rights; hence the check above.
-      RegistryKey localMachine = Registry.LocalMachine.OpenSubKey(
+      RegistryKey serviceKey = Registry.LocalMachine.OpenSubKey(
           @"SYSTEM\CurrentControlSet\Services\" + _taskSchedulerServiceName, true);
 
-      if (localMachine == null) {
+      if (serviceKey == null) {
         throw new NullReferenceException(@"RegistryKey HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\" + _taskSchedulerServiceName + " could not be opend");
       }
 
       try {
-        object value = localMachine.GetValue("Start", null);
+        object value = serviceKey.GetValue("Start", null);
 
         // Start value 2 means automatic; if it is already 2 and the service still isn't running,
         // rewriting it would change nothing, so this reports a different cause instead.
@@ -38,10 +38,10 @@ namespace AbAutostartManager.Helpers {
 
         if (value == null || (int)value != 2) {
           // The start mode is made automatic first, since a disabled service cannot be started.
-          localMachine.SetValue("Start", 2, RegistryValueKind.DWord);
+          serviceKey.SetValue("Start", 2, RegistryValueKind.DWord);
         }
       } finally {
-        localMachine.Close();
+        serviceKey.Close();
       }
 
       using (var sc = new ServiceController(_taskSchedulerServiceName)) {

@@ -13,8 +13,8 @@ namespace SSDFresh.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            var fE = values[0] as FrameworkElement;
-            var str = "";
+            var element = values[0] as FrameworkElement;
+            var styleKey = "";
             // Returns null unless values[1] is a bool.
             if (values[1].GetType() != typeof(bool)) return null;
 
@@ -27,23 +27,23 @@ namespace SSDFresh.Converters
             if (isSelected)
             {
                 // Tutorial selection outranks the checked state in both colour families.
-                if (isTutorialSelected) str = "GreenTutorialButtonStyle";
-                else if (isChecked) str = "GreenOnButtonStyle";
-                else str = "GreenOffButtonStyle";
+                if (isTutorialSelected) styleKey = "GreenTutorialButtonStyle";
+                else if (isChecked) styleKey = "GreenOnButtonStyle";
+                else styleKey = "GreenOffButtonStyle";
             }
             else
             {
                 // inTutorial only affects unselected items.
-                if (isTutorialSelected) str = "RedTutorialButtonStyle";
-                else if (inTutorial) str = "BlueOnButtonStyle";
-                else if (isChecked) str = "RedOnButtonStyle";
-                else str = "RedOffButtonStyle";
+                if (isTutorialSelected) styleKey = "RedTutorialButtonStyle";
+                else if (inTutorial) styleKey = "BlueOnButtonStyle";
+                else if (isChecked) styleKey = "RedOnButtonStyle";
+                else styleKey = "RedOffButtonStyle";
             }
 
-            var st = (Style)fE.TryFindResource(str);
+            var style = (Style)element.TryFindResource(styleKey);
             // Falls back to "MyDefaultStyleName" when the chosen style key is not found.
-            if (st == null) st = (Style)fE.TryFindResource("MyDefaultStyleName");
-            return st;
+            if (style == null) style = (Style)element.TryFindResource("MyDefaultStyleName");
+            return style;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

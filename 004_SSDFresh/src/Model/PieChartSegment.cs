@@ -34,12 +34,12 @@ namespace SSDFresh.Model
         
         public static readonly  DependencyProperty PercentDpProperty =
             DependencyProperty.Register("PercentDp", typeof(int), typeof (PieChartSegment), 
-                new PropertyMetadata(0, new PropertyChangedCallback(doThis)));
-        private static void doThis(DependencyObject d, DependencyPropertyChangedEventArgs e)
+                new PropertyMetadata(0, new PropertyChangedCallback(OnPercentDpChanged)));
+        private static void OnPercentDpChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var vm = d as PieChartSegment;
+            var segment = d as PieChartSegment;
             // The whole-number percentage feeds Percent, whose setter recomputes Angle.
-            vm.Percent = (int)e.NewValue;
+            segment.Percent = (int)e.NewValue;
         }
         public double Percent
         {

@@ -159,8 +159,8 @@ namespace SSDFresh.View.Controls
         private static void OnPercentageChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             var circularProgressBar = sender as CircularProgressBar;
-            double scalar = Convert.ToDouble(args.NewValue);
-            if (scalar >= circularProgressBar.MinPercentage)
+            double newPercentage = Convert.ToDouble(args.NewValue);
+            if (newPercentage >= circularProgressBar.MinPercentage)
             {
                 circularProgressBar.Angle = circularProgressBar.Percentage * 360 / 100;
             }

@@ -74,9 +74,9 @@ namespace SSDFresh.View.Controls
                 AngleValue = 0;
                 int period = GetPeriod();
 
-                var _timer = new DispatcherTimer(DispatcherPriority.Render);
-                _timer.Interval = new TimeSpan(0, 0, 0, 0, period);
-                _timer.Tick += delegate
+                var timer = new DispatcherTimer(DispatcherPriority.Render);
+                timer.Interval = new TimeSpan(0, 0, 0, 0, period);
+                timer.Tick += delegate
                 {
                     _dispatcher.Invoke(new Action(() =>
                     {
@@ -95,7 +95,7 @@ namespace SSDFresh.View.Controls
                                 ShowFullCircle = true;
                             }
 
-                            _timer.Stop();
+                            timer.Stop();
                             _timerStarted = false;
                             return;
                         }
@@ -108,7 +108,7 @@ namespace SSDFresh.View.Controls
                         AngleValue = angleValue;
                     }));
                 };
-                _timer.Start();
+                timer.Start();
             }
             else
             {

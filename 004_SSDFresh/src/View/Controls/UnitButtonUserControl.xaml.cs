@@ -119,9 +119,9 @@ namespace SSDFresh.View.Controls
 		private static void ReloadPropertiesCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             //Найдем объект, свойство которого изменилось
-            var _this = d as UnitButtonUserControl;
+            var control = d as UnitButtonUserControl;
 
-			_this.ReloadProperties();
+			control.ReloadProperties();
         }
         private void ReloadProperties()
         {
@@ -130,9 +130,9 @@ namespace SSDFresh.View.Controls
 			OnPropertyChanged("ManualButtonTemplate");
 		}
 
-        private void OnPropertyChanged(string value)
+        private void OnPropertyChanged(string propertyName)
         {
-			PropertyChanged?.Invoke(this ,new PropertyChangedEventArgs(value));
+			PropertyChanged?.Invoke(this ,new PropertyChangedEventArgs(propertyName));
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

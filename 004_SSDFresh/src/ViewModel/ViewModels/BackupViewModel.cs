@@ -27,7 +27,7 @@ namespace SSDFresh.ViewModel.ViewModels
         /// <summary>
         /// The backups sorted by their Date, newest first.
         /// </summary>
-        public ICollectionView SortedAnalysisItemViewModels => _sortedBackupItemViewModels.View;
+        public ICollectionView SortedBackupItemViewModels => _sortedBackupItemViewModels.View;
 
         public BackupViewModel(IAbLog log, IMessageHub messageHub, SsdControlService ssdControlService,  AppSettings appSettings)
             : base(log, messageHub, ssdControlService, appSettings)

@@ -60,13 +60,13 @@ namespace SSDFresh.ViewModel.ViewModels
         {
             get
             {
-                var tmp = AbDefault.AbstractApplication.Language.SelectedLanguage;
+                var selectedLanguage = AbDefault.AbstractApplication.Language.SelectedLanguage;
 
                 // Matches "de" and regional forms such as "de-AT" ignoring case, but not "deu"; a
                 // null language falls through to the English image.
-                if (tmp != null &&
-                    (tmp.LanguageName.Equals("de", StringComparison.OrdinalIgnoreCase) ||
-                     tmp.LanguageName.StartsWith("de-", StringComparison.OrdinalIgnoreCase)))
+                if (selectedLanguage != null &&
+                    (selectedLanguage.LanguageName.Equals("de", StringComparison.OrdinalIgnoreCase) ||
+                     selectedLanguage.LanguageName.StartsWith("de-", StringComparison.OrdinalIgnoreCase)))
                 {
                     return Visibility.Visible;
                 }
@@ -81,13 +81,13 @@ namespace SSDFresh.ViewModel.ViewModels
         {
             get
             {
-                var tmp = AbDefault.AbstractApplication.Language.SelectedLanguage;
+                var selectedLanguage = AbDefault.AbstractApplication.Language.SelectedLanguage;
 
                 // Same test as the German image with the results swapped, so exactly one of the
                 // two images is ever visible.
-                if (tmp != null &&
-                    (tmp.LanguageName.Equals("de", StringComparison.OrdinalIgnoreCase) ||
-                     tmp.LanguageName.StartsWith("de-", StringComparison.OrdinalIgnoreCase)))
+                if (selectedLanguage != null &&
+                    (selectedLanguage.LanguageName.Equals("de", StringComparison.OrdinalIgnoreCase) ||
+                     selectedLanguage.LanguageName.StartsWith("de-", StringComparison.OrdinalIgnoreCase)))
                 {
                     return Visibility.Collapsed;
                 }
