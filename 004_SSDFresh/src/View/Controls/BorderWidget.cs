@@ -36,7 +36,6 @@ public class BorderWidget : ContentControl
 
     public BorderWidget()
     {
-        // Result is discarded; only the call's side effects, if any, take place.
         DebugHelper.IsDesignTime();
     }
 

@@ -242,8 +242,7 @@ namespace SSDFresh.ViewModel.ViewModels
             });
             AbstractApplication.Language.LanguageChanged += newLanguage =>
             {
-                // Raised on a language change so bindings re-read Life, presumably for text that a
-                // converter localises.
+                // Raised on a language change so bindings re-read Life.
                 InvokePropertyChanged(nameof(Life));
                 // The S.M.A.R.T. rows are converted again, in the new language.
                 SmartAttributeViewSource?.View?.Refresh();
