@@ -91,9 +91,8 @@ namespace Check {
                 return false;
             }
             else {
-                RegistryKey registry = Registry.LocalMachine;
                 string key = @"SYSTEM\CurrentControlSet\services\" + controller.ServiceName;
-                RegistryKey serviceKey = registry.OpenSubKey(key, false);
+                RegistryKey serviceKey = Registry.LocalMachine.OpenSubKey(key, false);
                 if (serviceKey != null) {
                     object val = serviceKey.GetValue("Start");
                     serviceKey.Close();

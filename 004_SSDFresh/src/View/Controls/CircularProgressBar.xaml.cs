@@ -249,7 +249,7 @@ namespace SSDFresh.View.Controls
             InteractionPath.Height = Radius * 2 + StrokeThickness;
             InteractionPath.Margin = new Thickness(StrokeThickness, StrokeThickness, 0, 0);
 
-            bool isLargeArc = 360 > 180.0;
+            bool isLargeArc = true;
 
             Size arcSize = new Size(Radius, Radius);
 
@@ -385,7 +385,7 @@ namespace SSDFresh.View.Controls
         {
             if (_interactionActive)
             {
-                SliderChange(e.GetPosition((IInputElement)this));
+                SliderChange(e.GetPosition(this));
             }
         }
 
@@ -401,7 +401,7 @@ namespace SSDFresh.View.Controls
                 {
                     _interactionActive = true;
                     // Also sets the value on the press itself, not only on the first move.
-                    SliderChange(e.GetPosition((IInputElement)this));
+                    SliderChange(e.GetPosition(this));
                 }
             }
         }
@@ -421,7 +421,7 @@ namespace SSDFresh.View.Controls
         private void ActivateInt(object sender, System.Windows.Input.MouseEventArgs e)
         {
             _interactionActive = true;
-            SliderChange(e.GetPosition((IInputElement)this));
+            SliderChange(e.GetPosition(this));
         }
         /// <summary>
         /// Losing capture any other way (focus change, window switch) also ends the drag.

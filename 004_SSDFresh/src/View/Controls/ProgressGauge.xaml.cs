@@ -44,7 +44,7 @@ namespace SSDFresh.View.Controls
 
         public static readonly DependencyProperty RadiusProperty = DependencyProperty.Register("Radius", typeof(double), typeof(ProgressGauge), new UIPropertyMetadata((double)0, RefreshRadiusInclStrokeCallback));
 
-        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register("StrokeThickness", typeof(int), typeof(ProgressGauge), new UIPropertyMetadata((int)0, RefreshRadiusInclStrokeCallback));
+        public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register("StrokeThickness", typeof(int), typeof(ProgressGauge), new UIPropertyMetadata(0, RefreshRadiusInclStrokeCallback));
 
         public static readonly DependencyProperty HideProgressBarProperty = DependencyProperty.Register("HideProgressBar", typeof(bool), typeof(ProgressGauge), new PropertyMetadata(false));
         #endregion

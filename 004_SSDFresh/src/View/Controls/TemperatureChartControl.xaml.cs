@@ -113,17 +113,17 @@ public partial class TemperatureChartControl : INotifyPropertyChanged
     public static readonly DependencyProperty MaximumProperty
         = DependencyProperty.Register(
             "Maximum", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)100, FrameworkPropertyMetadataOptions.AffectsRender));
+            new FrameworkPropertyMetadata(100, FrameworkPropertyMetadataOptions.AffectsRender));
 
     public static readonly DependencyProperty MinimumProperty
         = DependencyProperty.Register(
             "Minimum", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)0, FrameworkPropertyMetadataOptions.AffectsRender));
+            new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.AffectsRender));
 
     public static readonly DependencyProperty PositionProperty
         = DependencyProperty.Register(
             "Position", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)50, FrameworkPropertyMetadataOptions.AffectsRender, null,
+            new FrameworkPropertyMetadata(50, FrameworkPropertyMetadataOptions.AffectsRender, null,
                 // A binding bypasses the setter, so its range check is repeated here: an
                 // out-of-range value keeps the last valid position.
                 (d, value) => (int)value < ((TemperatureChartControl)d).Minimum || (int)value > ((TemperatureChartControl)d).Maximum
@@ -132,7 +132,7 @@ public partial class TemperatureChartControl : INotifyPropertyChanged
     public static readonly DependencyProperty AxisStepsProperty
         = DependencyProperty.Register(
             "AxisSteps", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)10, FrameworkPropertyMetadataOptions.AffectsRender));
+            new FrameworkPropertyMetadata(10, FrameworkPropertyMetadataOptions.AffectsRender));
 
     public static readonly DependencyProperty PointerText2Property
         = DependencyProperty.Register(
@@ -147,12 +147,12 @@ public partial class TemperatureChartControl : INotifyPropertyChanged
     public static readonly DependencyProperty LowerThresholdProperty
         = DependencyProperty.Register(
             "LowerThreshold", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)50, FrameworkPropertyMetadataOptions.AffectsRender, Redraw));
+            new FrameworkPropertyMetadata(50, FrameworkPropertyMetadataOptions.AffectsRender, Redraw));
 
     public static readonly DependencyProperty UpperThresholdProperty
         = DependencyProperty.Register(
             "UpperThreshold", typeof(int), typeof(TemperatureChartControl),
-            new FrameworkPropertyMetadata((int)60, FrameworkPropertyMetadataOptions.AffectsRender, Redraw));
+            new FrameworkPropertyMetadata(60, FrameworkPropertyMetadataOptions.AffectsRender, Redraw));
 
     public TemperatureChartControl()
     {

@@ -32,7 +32,7 @@ namespace SSDFresh.ViewModel.Commands
             {
                 // Reference comparison, so a drive is selected only when the parameter is the same
                 // instance held in DrivesItemViewModels.
-                if ((object)item == (object)drive)
+                if (item == drive)
                 {
                     drive.IsSelected = true;
                     overviewViewModel.SelectedDriveItemViewModel = drive;
